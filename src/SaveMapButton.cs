@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System;
-using GoogleAnalytics;
+using static GoogleAnalytics;
 
 //used when the save button is pressed
 public class SaveMapButton : MonoBehaviour {

@@ -3,7 +3,7 @@ using System.Collections;
 using SimpleJSON;
 using System;
 using System.Collections.Generic;
-using GoogleAnalytics;
+using static GoogleAnalytics;
 
 public class ServerConnection : MonoBehaviour {
 
