@@ -210,7 +210,7 @@ public static class Scene
         GameObject go = Make("MapButton", Prefabs.transform);
         go.AddComponent<Button>();
         MapButton mb = go.AddComponent<MapButton>();
-        mb.Title = Label("Title", "", go.transform);
+        mb.Title = Label("MapName", "", go.transform);
         mb.TimeDisplay = Label("TimeDisplay", "", go.transform);
         mb.RatingSprite = Make("RatingSprite", go.transform);
         mb.RatingSprite.AddComponent<Image>().sprite = new Sprite("Stars");

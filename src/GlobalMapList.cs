@@ -12,7 +12,7 @@ public class GlobalMapList : MonoBehaviour {
     {
         public string MapString;
         public string MapName;
-        public float TimeVal;
+        public double TimeVal;
         public int ID;
         public int FiveStars;
         public int FourStars;
@@ -140,7 +140,7 @@ public class GlobalMapList : MonoBehaviour {
                 int.TryParse((string)N[i][("rating3Star")], out temp.ThreeStars);
                 int.TryParse((string)N[i][("rating4Star")], out temp.FourStars);
                 int.TryParse((string)N[i][("rating5Star")], out temp.FiveStars);
-                float.TryParse((string)N[i][("time")], out temp.TimeVal);
+                double.TryParse((string)N[i][("time")], out temp.TimeVal);
                 int.TryParse((string)N[i][("mapId")], out temp.ID);
                 MapList.Add(temp);
                 i++;

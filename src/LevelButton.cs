@@ -16,9 +16,9 @@ public class LevelButton : MonoBehaviour {
 		b = gameObject.GetComponent<Button>();
 		yield return new WaitForEndOfFrame();
 		txt.text = "" + (index + 1);
-		// Unlock keys are 1-based: index 0 reads "UnlLvl1". A missing key reads 0, so the button
+		// Unlock keys follow MapManager: index 0 reads "UnlLvl0". A missing key reads 0, so the button
 		// keeps its default colors.
-		if(PlayerPrefs.GetInt("UnlLvl" + (index + 1)) == 1){
+		if(PlayerPrefs.GetInt("UnlLvl" + index) == 1){
 			// The whole ColorBlock is replaced, so every state (normal, highlighted, pressed) uses
 			// the unlocked colors.
 			b.colors = UnlColor;

@@ -20,7 +20,7 @@ public class MapButton : MonoBehaviour {
     /// Own maps lose the rating and time sprites, and community maps lose the remove button. md is
     /// read only when mine is false.
     /// </summary>
-    public void Initialize(string s, bool mine, int ID, float TimeInpt, GlobalMapList.MapData md)
+    public void Initialize(string s, bool mine, int ID, double TimeInpt, GlobalMapList.MapData md)
     {
         Title.text = MapEncoder.GetMapName(s);
         isMine = mine;
@@ -60,7 +60,7 @@ public class MapButton : MonoBehaviour {
         }
     }
 
-    public System.DateTime FromUnixTime(float unixTime)
+    public System.DateTime FromUnixTime(double unixTime)
     {
         return new System.DateTime(1970, 1, 1, 0, 0, 0, System.DateTimeKind.Utc).AddMilliseconds((long)unixTime);
     }
