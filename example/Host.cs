@@ -137,11 +137,11 @@ public class Host
         return f != null ? f.Name : c.ToString();
     }
 
-    // Whether a panel that holds it is closed, and so off the screen.
+    // Whether a closed panel holds it, and so it is off the screen.
     static bool Hidden(Component c)
     {
         for (Transform t = c.transform; t != null; t = t.parent)
-            if (t.GetComponent<EMOpenCloseMotion>() is EMOpenCloseMotion p && !p.isOpen) return true;
+            if (t.GetComponent<EMOpenCloseMotion>() is EMOpenCloseMotion p && !p.isOpen && p != c) return true;
         return false;
     }
 
@@ -150,7 +150,7 @@ public class Host
     {
         foreach (Text t in UnityEngine.Object.FindObjectsOfType<Text>().Where(t => t.text != "" && !Hidden(t)))
             Console.WriteLine("text " + t.name + ": " + t.text.Replace("\n", " "));
-        foreach (EMOpenCloseMotion p in UnityEngine.Object.FindObjectsOfType<EMOpenCloseMotion>().Where(p => p.isOpen))
+        foreach (EMOpenCloseMotion p in UnityEngine.Object.FindObjectsOfType<EMOpenCloseMotion>().Where(p => p.isOpen && !Hidden(p)))
             Console.WriteLine("panel " + p.name + " open");
         foreach (Image i in UnityEngine.Object.FindObjectsOfType<Image>().Where(i => !Hidden(i)))
             Console.WriteLine("image " + i.name + ": " + (i.sprite == null ? "none" : i.sprite.name) + " fill " + Num(i.fillAmount));

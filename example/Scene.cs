@@ -125,31 +125,32 @@ public static class Scene
         community.ButtonPrefab = mapButton;
         community.ButtonHolder = list;
         community.title = listTitle;
-        community.ErrorPanel = Panel("ErrorPanel");
-        community.LoadingPanel = Panel("LoadingPanel");
+        community.ErrorPanel = Panel("ErrorPanel", selection.transform);
+        community.LoadingPanel = Panel("LoadingPanel", selection.transform);
         MapSearch search = Make("Search", selection.transform).AddComponent<MapSearch>();
         search.Mscr = mine;
         search.Gscr = community;
         search.ifield = Make("SearchField", selection.transform).AddComponent<InputField>();
 
         GameObject[] doors = { Door(Prefabs.transform, 0, 0, 0), Door(Prefabs.transform, 0, 0, 1) };
-        editor.WarnPanel = Panel("WarnPanel");
-        editor.SurePanel = Panel("SurePanel");
+        editor.EditPanel = Panel("EditPanel");
+        Transform screen = editor.EditPanel.transform;
+        editor.WarnPanel = Panel("WarnPanel", screen);
+        editor.SurePanel = Panel("SurePanel", screen);
         editor.EditorMapPrefab = EditorMap();
         editor.Rod = rod;
-        editor.Top = Panel("Top");
-        editor.Bot = Panel("Bot");
-        editor.BotPlay = Panel("BotPlay");
-        editor.EditPanel = Panel("EditPanel");
+        editor.Top = Panel("Top", screen);
+        editor.Bot = Panel("Bot", screen);
+        editor.BotPlay = Panel("BotPlay", screen);
         editor.SelectPanel = selection;
-        editor.PEditor = Panel("PointEditor");
+        editor.PEditor = Panel("PointEditor", screen);
         PointEditor points = editor.PEditor.gameObject.AddComponent<PointEditor>();
         points.FullSprite = new Sprite("Full");
         points.SUSprite = new Sprite("SingleUse");
         points.Buttons = new[] { "Free", "Forward", "Backward" }.Select(n => Make(n, editor.PEditor.transform).AddComponent<Image>()).ToArray();
-        editor.KEditor = Panel("HazardEditor");
+        editor.KEditor = Panel("HazardEditor", screen);
         editor.KEditor.gameObject.AddComponent<KillEditor>();
-        editor.DoorEditor = Panel("DoorEditor");
+        editor.DoorEditor = Panel("DoorEditor", screen);
         editor.DoorEditor.gameObject.AddComponent<DEditor>().DoorTypes = doors;
         editor.MapList = mine;
         editor.MyScr = mine;
@@ -161,8 +162,8 @@ public static class Scene
         SaveMapButton save = Make("Save", editor.Top.transform).AddComponent<SaveMapButton>();
         save.MEditor = editor;
         save.MEncoder = encoder;
-        save.OverWritePanel = Panel("OverwritePanel");
-        save.SavedPanel = Panel("SavedPanel");
+        save.OverWritePanel = Panel("OverwritePanel", screen);
+        save.SavedPanel = Panel("SavedPanel", screen);
         Make("EditorBackground").AddComponent<EditorBackground>();
 
         GameObject play = Make("CustomPlay", tag: "CustomPlay");
@@ -172,8 +173,8 @@ public static class Scene
         custom.CustomPrefab = customMap.gameObject;
         custom.SelectionPanel = selection;
         custom.MyPanel = play.AddComponent<EMOpenCloseMotion>();
-        custom.WinPanel = Panel("WinPanel");
-        custom.ComWin = Panel("ComWin");
+        custom.WinPanel = Panel("WinPanel", play.transform);
+        custom.ComWin = Panel("ComWin", play.transform);
         Transform p = Prefabs.transform;
         PivotPoint goal = Rivet("Goal", p, 0, 0, "EndPoint");
         goal.IsGoal = true;
@@ -192,13 +193,13 @@ public static class Scene
         rating.manager = custom;
         rating.glist = community;
 
-        Panel("RemovePanel", tag: "RemovePanel").gameObject.AddComponent<RemoveMapWarning>().Maps = mine;
+        Panel("RemovePanel", selection.transform, tag: "RemovePanel").gameObject.AddComponent<RemoveMapWarning>().Maps = mine;
 
         ServerConnection server = Make("Server").AddComponent<ServerConnection>();
-        server.UploadingPanel = Panel("Uploading");
-        server.SuccessPanel = Panel("Published");
-        server.DuplicatePanel = Panel("Duplicate");
-        server.FailedUpload = Panel("UploadFailed");
+        server.UploadingPanel = Panel("Uploading", play.transform);
+        server.SuccessPanel = Panel("Published", play.transform);
+        server.DuplicatePanel = Panel("Duplicate", play.transform);
+        server.FailedUpload = Panel("UploadFailed", play.transform);
         PublishMapButton publish = Make("Publish", custom.WinPanel.transform).AddComponent<PublishMapButton>();
         publish.Manager = custom;
         publish.Server = server;
