@@ -61,8 +61,6 @@ namespace UnityEngine
             }
         }
 
-        // The corners of a box, or the centre and radius of a circle, in world space.
-        internal abstract Vector2[] Corners();
         internal abstract bool Contains(Vector2 p);
 
         internal bool Overlaps(Collider2D other)
@@ -74,7 +72,8 @@ namespace UnityEngine
             }
             if (this is CircleCollider2D c) return ((BoxCollider2D)other).Distance(c.transform.position) <= c.radius;
             if (other is CircleCollider2D c2) return ((BoxCollider2D)this).Distance(c2.transform.position) <= c2.radius;
-            return Separated(Corners(), other.Corners()) == false && Separated(other.Corners(), Corners()) == false;
+            Vector2[] p = ((BoxCollider2D)this).Corners(), q = ((BoxCollider2D)other).Corners();
+            return !Separated(p, q) && !Separated(q, p);
         }
 
         // Whether an edge of the first box separates the two (the separating axis test).
@@ -97,7 +96,6 @@ namespace UnityEngine
     {
         public float radius = 0.5f;
 
-        internal override Vector2[] Corners() { return new Vector2[] { transform.position }; }
         internal override bool Contains(Vector2 p)
         {
             Vector2 d = p - (Vector2)transform.position;
@@ -121,7 +119,8 @@ namespace UnityEngine
 
         internal override bool Contains(Vector2 p) { return Distance(p) == 0; }
 
-        internal override Vector2[] Corners()
+        // The corners in world space.
+        internal Vector2[] Corners()
         {
             float x = size.x / 2, y = size.y / 2, a = transform.eulerAngles.z;
             Vector2 c = transform.position;
@@ -143,13 +142,10 @@ namespace UnityEngine
     {
         public Collision2D(Collider2D other)
         {
-            collider = other;
             Rigidbody2D rb = other.attachedRigidbody;
             gameObject = rb != null ? rb.gameObject : other.gameObject;
         }
-        public Collider2D collider { get; private set; }
         public GameObject gameObject { get; private set; }
-        public Transform transform { get { return gameObject.transform; } }
     }
 
     public static class Physics2D

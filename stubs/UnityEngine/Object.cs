@@ -139,7 +139,6 @@ namespace UnityEngine
             get { return active && !destroyed && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
         }
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name)
         {
             this.name = name;
@@ -240,7 +239,6 @@ namespace UnityEngine
             return Engine.StartRoutine(this, methodName, (IEnumerator)m.Invoke(this, args));
         }
         public void StopCoroutine(string methodName) { Engine.StopRoutines(this, methodName); }
-        public void StopAllCoroutines() { Engine.StopRoutines(this, null); }
     }
 
     // Placement is 2D: a child's world position is its parent's plus the local position turned by the
@@ -308,7 +306,6 @@ namespace UnityEngine
             if (p != null) p.children.Add(this);
         }
 
-        public int childCount { get { return children.Count; } }
         public Transform GetChild(int index) { return children[index]; }
 
         // Enumerates a copy, so children may be destroyed inside the loop.

@@ -80,7 +80,6 @@ namespace UnityEngine
     public static class Time
     {
         internal static double now;
-        public static float time { get { return (float)now; } }
         public static float deltaTime { get; internal set; }
     }
 
