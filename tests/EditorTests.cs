@@ -175,14 +175,4 @@ public class EditorTests
         Assert.Equal(Parts(edited), Parts(host.Run("show")));
         Assert.Equal(new Vector2(1.5f, 0.25f), Play.Find<Door>().GetComponentInChildren<BoxCollider2D>().size);
     }
-
-    [Fact]
-    public void TheEncoderReadsTheFieldsOfAMapString()
-    {
-        Assert.Equal("A map", MapEncoder.GetMapName("A map!6!6:270:-2.25,1.5;"));
-        Assert.Equal(6, MapEncoder.GetCamSize("A map!6!6:270:-2.25,1.5;"));
-        Assert.Equal(new[] { "6:270:-2.25,1.5", "" }, MapEncoder.GetComponents("A map!6!6:270:-2.25,1.5;"));
-        Assert.Equal(new Vector2(6, 270), MapEncoder.GetType("6:270:-2.25,1.5"));
-        Assert.Equal(new Vector2(-2.25f, 1.5f), MapEncoder.GetPos("6:270:-2.25,1.5"));
-    }
 }

@@ -180,7 +180,7 @@ public class NavigationTests
     }
 
     [Fact]
-    public void ResetCountsAsADeathAndTheTipShowsOnceAtItsDeathCount()
+    public void ResetCountsAsADeathAndTheTipShowsOnceAtItsDeathCountOrTime()
     {
         Host host = Play.Start();
         host.Run("press MapManager ResetMap", "wait 0.5");
@@ -190,12 +190,7 @@ public class NavigationTests
         Assert.Contains("text Tip: Tap a rivet to select it", host.Run("press MapManager ResetMap", "wait 0.5", "show"));
         GameObject.FindGameObjectWithTag("TipText").GetComponent<Text>().text = "";
         Assert.DoesNotContain("text Tip:", host.Run("press MapManager ResetMap", "wait 20", "show"));
-    }
-
-    [Fact]
-    public void TheTipShowsAfterItsTime()
-    {
-        Host host = Play.Start();
+        host = Play.Start();
         Assert.DoesNotContain("text Tip:", host.Run("wait 18", "show"));
         Assert.Contains("text Tip: Tap a rivet to select it", host.Run("wait 2", "show"));
     }
