@@ -39,16 +39,14 @@ public class Host
             switch (w[0])
             {
                 case "tap":
-                    Engine.Press(OnScreen(w[1], w[2]));
-                    Frame();
-                    Engine.Release();
-                    Frame();
-                    break;
                 case "drag":
                     Engine.Press(OnScreen(w[1], w[2]));
                     Frame();
-                    Engine.Move(OnScreen(w[3], w[4]));
-                    Frame();
+                    if (w[0] == "drag")
+                    {
+                        Engine.Move(OnScreen(w[3], w[4]));
+                        Frame();
+                    }
                     Engine.Release();
                     Frame();
                     break;
