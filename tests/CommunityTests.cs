@@ -98,7 +98,7 @@ public class CommunityTests : IDisposable
         MapButton button = UnityEngine.Object.FindObjectsOfType<MapButton>().Single();
         Assert.Contains("image Star4: FullStar", host.Run("press ComWin TempRate 4", "show"));
         Assert.Contains("image Star5: EmptyStar", host.Run("show"));
-        string rated = host.Run("press ComWin SendRating", "wait 0.1");
+        string rated = host.Run("wait 5", "press ComWin SendRating", "wait 0.1");
         Assert.Contains("Analytics EVENT: Community Map / Rated Community Map /  / 4", rated);
         Assert.Contains("Achievement unlocked: Rate1", rated);
         Assert.Contains("\"rating4Star\":1,\"rating5Star\":1", ServerList());

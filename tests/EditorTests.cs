@@ -159,6 +159,7 @@ public class EditorTests
         Assert.Equal(new Vector2(1.5f, 0.25f), Play.Find<Door>().GetComponentInChildren<BoxCollider2D>().size);
         string won = host.Until(() => Play.Find<CustomManager>().WinPanel.isOpen, 8);
         Assert.Contains("Analytics EVENT: LevelChanged / Level: Custom (Self) / 0 Deaths / 0", won);
+        Assert.DoesNotContain("LevelChanged", host.Run("wait 5"));
         string exit = host.Run("press CustomPlay ExitMap", "press WinPanel Close", "wait 0.1", "show");
         Assert.Contains("panel SelectionPanel open", exit);
         Assert.DoesNotContain("map CustomMap", exit);

@@ -39,6 +39,9 @@ public class LevelTests
         Assert.Contains("part SingleUse (-1.5, 0) PivotUnselected gone", won);
         Assert.Contains("Analytics EVENT: LevelChanged / Level: 2 / 0 Deaths / 0", won);
         Assert.Contains("rod pivot (1.5, -1.5) direction -1", won);
+        string three = host.Run("wait 1.5", "show");
+        Assert.Contains("map Level 3", three);
+        Assert.Contains("rod pivot (-3, 0) direction 1 ", three);
     }
 
     [Fact]
@@ -183,10 +186,11 @@ public class NavigationTests
     public void ResetCountsAsADeathAndTheTipShowsOnceAtItsDeathCountOrTime()
     {
         Host host = Play.Start();
-        host.Run("press MapManager ResetMap", "wait 0.5");
+        host.Run("press MapManager ResetMap", "tap 0 0", "wait 0.5");
         Assert.True(Play.RodHidden);
-        Assert.DoesNotContain("text Tip:", host.Run("wait 1", "show"));
-        Assert.False(Play.RodHidden);
+        string back = host.Run("wait 1", "show");
+        Assert.DoesNotContain("text Tip:", back);
+        Assert.Contains("rod pivot (-1.5, 0) direction 1 speed 180\n", back);
         Assert.Contains("text Tip: Tap a rivet to select it", host.Run("press MapManager ResetMap", "wait 0.5", "show"));
         GameObject.FindGameObjectWithTag("TipText").GetComponent<Text>().text = "";
         Assert.DoesNotContain("text Tip:", host.Run("press MapManager ResetMap", "wait 20", "show"));

@@ -1,5 +1,6 @@
-// Stand-in for the Unity engine's built-in components and assets. There is no renderer, audio device or
-// animation: those keep what they are given, and the draw calls do nothing.
+// Stand-in for the Unity engine's built-in components and assets. There is no renderer or audio device:
+// those keep what they are given, and the draw calls do nothing. The one animation, the scripts'
+// PointObject controller, grows and shrinks its object; colliders take their object's scale.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -63,15 +64,27 @@ namespace UnityEngine
 
         internal abstract bool Contains(Vector2 p);
 
+        // The world scale of its object, which its size takes; at scale 0 it touches nothing.
+        internal Vector2 Scale
+        {
+            get
+            {
+                Vector2 s = transform.WorldScale();
+                return new Vector2(Math.Abs(s.x), Math.Abs(s.y));
+            }
+        }
+
+        internal bool Solid { get { Vector2 s = Scale; return s.x > 0 && s.y > 0; } }
+
         internal bool Overlaps(Collider2D other)
         {
             if (this is CircleCollider2D a && other is CircleCollider2D b)
             {
                 Vector2 d = (Vector2)a.transform.position - (Vector2)b.transform.position;
-                return d.x * d.x + d.y * d.y <= (a.radius + b.radius) * (a.radius + b.radius);
+                return d.x * d.x + d.y * d.y <= (a.Radius + b.Radius) * (a.Radius + b.Radius);
             }
-            if (this is CircleCollider2D c) return ((BoxCollider2D)other).Distance(c.transform.position) <= c.radius;
-            if (other is CircleCollider2D c2) return ((BoxCollider2D)this).Distance(c2.transform.position) <= c2.radius;
+            if (this is CircleCollider2D c) return ((BoxCollider2D)other).Distance(c.transform.position) <= c.Radius;
+            if (other is CircleCollider2D c2) return ((BoxCollider2D)this).Distance(c2.transform.position) <= c2.Radius;
             Vector2[] p = ((BoxCollider2D)this).Corners(), q = ((BoxCollider2D)other).Corners();
             return !Separated(p, q) && !Separated(q, p);
         }
@@ -96,24 +109,29 @@ namespace UnityEngine
     {
         public float radius = 0.5f;
 
+        // The radius in the world: the larger of its scale's two sides.
+        internal float Radius { get { Vector2 s = Scale; return radius * Math.Max(s.x, s.y); } }
+
         internal override bool Contains(Vector2 p)
         {
             Vector2 d = p - (Vector2)transform.position;
-            return d.x * d.x + d.y * d.y <= radius * radius;
+            return d.x * d.x + d.y * d.y <= Radius * Radius;
         }
     }
 
-    // A box of its size at its object's position, turned with its object.
+    // A box of its size, scaled, at its object's position, turned with its object.
     public class BoxCollider2D : Collider2D
     {
         public Vector2 size = new Vector2(1, 1);
+
+        Vector2 Size { get { Vector2 s = Scale; return new Vector2(size.x * s.x, size.y * s.y); } }
 
         Vector2 Local(Vector2 p) { return Transform.Turn(p - (Vector2)transform.position, -transform.eulerAngles.z); }
 
         internal float Distance(Vector2 p)
         {
-            Vector2 l = Local(p);
-            float dx = Math.Max(Math.Abs(l.x) - size.x / 2, 0), dy = Math.Max(Math.Abs(l.y) - size.y / 2, 0);
+            Vector2 l = Local(p), s = Size;
+            float dx = Math.Max(Math.Abs(l.x) - s.x / 2, 0), dy = Math.Max(Math.Abs(l.y) - s.y / 2, 0);
             return (float)Math.Sqrt(dx * dx + dy * dy);
         }
 
@@ -122,7 +140,8 @@ namespace UnityEngine
         // The corners in world space.
         internal Vector2[] Corners()
         {
-            float x = size.x / 2, y = size.y / 2, a = transform.eulerAngles.z;
+            Vector2 s = Size;
+            float x = s.x / 2, y = s.y / 2, a = transform.eulerAngles.z;
             Vector2 c = transform.position;
             return new[] { new Vector2(-x, -y), new Vector2(x, -y), new Vector2(x, y), new Vector2(-x, y) }
                 .Select(v => c + Transform.Turn(v, a)).ToArray();
@@ -153,20 +172,29 @@ namespace UnityEngine
         // The enabled collider that holds the point, the one with the lowest z first.
         public static Collider2D OverlapPoint(Vector2 point)
         {
-            return Object.FindObjectsOfType<Collider2D>().Where(c => c.enabled && c.Contains(point))
+            return Object.FindObjectsOfType<Collider2D>().Where(c => c.enabled && c.Solid && c.Contains(point))
                 .OrderBy(c => c.transform.position.z).FirstOrDefault();
         }
     }
 
     public class RuntimeAnimatorController : Object { }
 
-    // No animations: it keeps the parameters it is given.
+    // Stands in for the scripts' PointObject controller: each frame its object grows toward full size
+    // while Ended is not set, and shrinks toward nothing while it is, over a quarter of a second.
     public class Animator : Behaviour
     {
+        const float Rate = 4;
         public RuntimeAnimatorController runtimeAnimatorController;
         readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
         public void SetBool(string name, bool value) { bools[name] = value; }
         public bool GetBool(string name) { return bools.TryGetValue(name, out bool v) && v; }
+
+        internal void Animate(float dt)
+        {
+            float s = transform.localScale.x;
+            s = GetBool("Ended") ? Math.Max(s - Rate * dt, 0) : Math.Min(s + Rate * dt, 1);
+            transform.localScale = new Vector3(s, s, s);
+        }
     }
 
     public class ParticleSystem : Component

@@ -242,7 +242,7 @@ namespace UnityEngine
     }
 
     // Placement is 2D: a child's world position is its parent's plus the local position turned by the
-    // parent's z angle, and angles add. Scale is kept but not applied.
+    // parent's z angle, and angles add. Scale is applied to colliders alone: positions ignore it.
     public class Transform : Component, IEnumerable
     {
         Transform parentField;
@@ -280,6 +280,13 @@ namespace UnityEngine
                 Vector2 r = Turn(new Vector2(value.x - p.x, value.y - p.y), -parentField.WorldAngles().z);
                 localPosition = new Vector3(r.x, r.y, value.z - p.z);
             }
+        }
+
+        // Its local scale times its parents', in the plane.
+        internal Vector2 WorldScale()
+        {
+            Vector2 s = parentField == null ? new Vector2(1, 1) : parentField.WorldScale();
+            return new Vector2(s.x * localScale.x, s.y * localScale.y);
         }
 
         internal static Vector2 Turn(Vector2 v, float degrees)
