@@ -26,9 +26,9 @@ public static class Scene
         return t;
     }
 
-    static ChangeText Changing(string name, string tag = null)
+    static ChangeText Changing(string name, string tag = null, Transform parent = null)
     {
-        return Label(name, tag: tag).gameObject.AddComponent<ChangeText>();
+        return Label(name, "", parent, tag).gameObject.AddComponent<ChangeText>();
     }
 
     static EMOpenCloseMotion Panel(string name, Transform parent = null, bool open = false, string tag = null)
@@ -182,7 +182,7 @@ public static class Scene
             Rivet("Start", p, 0, 0, "StartPoint").gameObject, SingleUse(p, 0, 0).gameObject, Lock(p, 0, 0).gameObject,
             goal.gameObject, Hazard("BoxHazard", p, 0, 0, 1.5f, 0.3f).gameObject };
         custom.Doors = doors;
-        custom.MapTitle = Changing("MapTitle");
+        custom.MapTitle = Changing("MapTitle", parent: play.transform);
         custom.Cam = camera;
 
         Rating rating = custom.ComWin.gameObject.AddComponent<Rating>();
@@ -442,7 +442,8 @@ public static class Scene
         Fixed(two.transform, 0, 0, 1);
         Fixed(two.transform, 0, -1.5f, -1);
         Hazard("RoundHazard", two.transform, -3, 1.5f, 0.3f);
-        Hazard("BoxHazard", two.transform, 2.5f, 1.5f, 1.5f, 0.3f);
+        // In reach of a rod sent back at the single-use rivet (tapped twice).
+        Hazard("BoxHazard", two.transform, -0.75f, 1.5f, 1.5f, 0.3f);
 
         MapObject three = Map("Level 3");
         Ends(three, -3, 0, 1.5f, 0);
@@ -450,11 +451,18 @@ public static class Scene
         Lock(three.transform, 0, 0);
         Door(three.transform, 0.75f, -1, 0);
         Hazard("PartialHazard", three.transform, -1.5f, 1.5f, 0.75f, 0.3f).isPartial = true;
-        KillObject corner = Hazard("CornerHazard", three.transform, 1.5f, 1.5f, 0.3f, 0.3f, 90);
+        // In reach of a rod sent back at the second lock.
+        KillObject corner = Hazard("CornerHazard", three.transform, 0, 1.5f, 0.3f, 0.3f, 90);
         corner.isPartial = true;
         corner.CornerPart = true;
         AIRod(three.transform, -3, 2.5f, 1, -3, 2.5f, -1.5f, 2.5f);
+        // In the AI rod's sweep, out of the rod's reach.
+        Bouncer(three.transform, 0, 2.5f);
 
-        return new[] { one.gameObject, two.gameObject, three.gameObject };
+        // The end screen, MapManager's last entry: just a start rivet, no goal.
+        MapObject end = Map("End");
+        end.StartPoint = Rivet("Start", end.transform, 0, 0, "StartPoint").gameObject;
+
+        return new[] { one.gameObject, two.gameObject, three.gameObject, end.gameObject };
     }
 }

@@ -99,6 +99,7 @@ public class MapEditor : MonoBehaviour {
         Bot.Close();
         KEditor.Close();
         PEditor.Close();
+        DoorEditor.Close();
         BotPlay.SetStateToClose();
         BotPlay.Open();
         CurrentMap.Recal();
@@ -245,6 +246,8 @@ public class MapEditor : MonoBehaviour {
     {
         GameObject tempMap = (GameObject)Instantiate(EditorMapPrefab);
         CurrentMap = tempMap.GetComponent<MapObject>();
+        // Back to type 0: the new map's door stands.
+        DoorEditor.GetComponent<DEditor>().Reset();
     }
 
     public void ToggleMode()

@@ -78,6 +78,11 @@ public class EditorTests
         Assert.DoesNotContain("part BoxHazard", host.Run("press HazardEditor Remove", "wait 1.1", "show"));
         Assert.Single(Parts(host.Run("tap 0 -1.5", "press DoorEditor ChangeType 1", "wait 1.1", "show")), l => l.StartsWith("part Door (0, -1.5)"));
         Assert.Equal(new Vector2(1.5f, 0.25f), Play.Find<Door>().GetComponentInChildren<BoxCollider2D>().size);
+        // A new map's door stands, so the same type lays it down too; Play closes the door editor.
+        host.Run("press EditControl CreateNewMapButton", "press EditControl DestroyMap", "press EditControl CreateNewMap", "press WarnPanel Close", "wait 0.5");
+        host.Run("tap 0 -1.5", "press DoorEditor ChangeType 1", "wait 1.1");
+        Assert.Equal(new Vector2(1.5f, 0.25f), Play.Find<Door>().GetComponentInChildren<BoxCollider2D>().size);
+        Assert.DoesNotContain("panel DoorEditor open", host.Run("press EditControl PlayMap", "show"));
     }
 
     [Fact]
@@ -163,6 +168,7 @@ public class EditorTests
         string exit = host.Run("press CustomPlay ExitMap", "press WinPanel Close", "wait 0.1", "show");
         Assert.Contains("panel SelectionPanel open", exit);
         Assert.DoesNotContain("map CustomMap", exit);
+        Assert.DoesNotContain("text MapTitle", exit);
     }
 
     [Fact]

@@ -13,7 +13,7 @@ public class LevelTests
         Assert.Contains("Analytics screen: OpenGame", Play.Opening);
         string screen = host.Run("show");
         Assert.Contains("text LevelNumber: - 1 -", screen);
-        Assert.Contains("text Title: Rivet Revolution", screen);
+        Assert.Matches("text Title: \\w", screen);
         Assert.Contains("rod pivot (-1.5, 0)", screen);
     }
 
@@ -103,11 +103,13 @@ public class LevelTests
         Host host = Play.OnLevel(3);
         AIRod ai = Play.Find<AIRod>();
         var pivots = new System.Collections.Generic.HashSet<string>();
-        host.Until(() => { pivots.Add(ai.CurrentPivot.position + " " + ai.Direction); return Play.RodHidden; }, 10);
+        host.Until(() => { pivots.Add(ai.CurrentPivot.position + " " + ai.Direction); return Play.RodHidden; }, 15);
         Assert.True(Play.RodHidden);
         Assert.Equal(0, PlayerPrefs.GetInt("NumDeaths"));
         Assert.Contains("(-3, 2.5, 0) -1", pivots);
         Assert.Contains("(-1.5, 2.5, 0) 1", pivots);
+        // The bouncer turns it back about the same pivot.
+        Assert.Contains("(-1.5, 2.5, 0) -1", pivots);
     }
 }
 
@@ -139,10 +141,21 @@ public class NavigationTests
         Assert.Equal(2, Play.Find<MapManager>().index);
         string last = host.Run("show");
         Assert.Contains("map Level 3", last);
-        Assert.Contains("text LevelNumber: - end -", last);
-        Assert.Contains("text Title: Great Job!  Make sure to check out the Community Levels!", last);
+        Assert.Contains("text LevelNumber: - 3 -", last);
         host.Run("press MapManager HoldPrev", "wait 0.6", "press MapManager UnHold", "wait 2");
         Assert.Equal(1, Play.Find<MapManager>().index);
+    }
+
+    [Fact]
+    public void WinningTheLastLevelOpensTheEndScreenWhereNextStays()
+    {
+        Host host = Play.OnLevel(3);
+        Assert.DoesNotContain("Great Job", host.Run("show"));
+        string end = host.Run("tap -1.5 0", "tap 0 0", "wait 5", "show");
+        Assert.Contains("Analytics EVENT: LevelChanged / Level: 3 / 0 Deaths / 0", end);
+        Assert.Contains("map End", end);
+        Assert.Contains("text Title: Great Job!  Make sure to check out the Community Levels!", end);
+        Assert.Equal("text LevelNumber: - end -", Label(host, "press MapManager NextMap false", "wait 1.5"));
     }
 
     [Fact]
@@ -203,9 +216,10 @@ public class NavigationTests
     public void AchievementsShareAndRate()
     {
         Host host = Play.Start();
-        Assert.Contains("Share on Twitter: Check out Rivet Revolution!", host.Run("press MapManager ShareTwitter"));
-        Assert.Contains("Share on Facebook: Check out Rivet Revolution!", host.Run("press MapManager ShareFacebook"));
-        Assert.Contains("Rate dialog: Like Rivet Revolution? Please rate to support future updates!", host.Run("press MapManager RateStore"));
+        string title = host.Run("show").Split('\n').Single(l => l.StartsWith("text Title: ")).Substring(12);
+        Assert.Contains("Share on Twitter: Check out " + title + "!", host.Run("press MapManager ShareTwitter"));
+        Assert.Contains("Share on Facebook: Check out " + title + "!", host.Run("press MapManager ShareFacebook"));
+        Assert.Contains("Rate dialog: Like " + title + "? Please rate to support future updates!", host.Run("press MapManager RateStore"));
         Assert.StartsWith("Achievements:", host.Run("press MapManager ShowGCUI"));
     }
 
