@@ -459,9 +459,9 @@ public static class Scene
         // In the AI rod's sweep, out of the rod's reach.
         Bouncer(three.transform, 0, 2.5f);
 
-        // The end screen, MapManager's last entry: just a start rivet, no goal.
+        // The end screen, MapManager's last entry: a start rivet, and the goal that MapObject needs out of the rod's reach.
         MapObject end = Map("End");
-        end.StartPoint = Rivet("Start", end.transform, 0, 0, "StartPoint").gameObject;
+        Ends(end, 0, 0, 3, 0);
 
         return new[] { one.gameObject, two.gameObject, three.gameObject, end.gameObject };
     }

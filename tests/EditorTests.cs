@@ -153,17 +153,18 @@ public class EditorTests
     [Fact]
     public void PlayingASavedMapBuildsItAndWinningOpensTheWinPanel()
     {
-        string trip = "Trip!5!2:0:-3,0;1:1:-1.5,0;1:-1:0,0;5:0:1.5,0;0:0:2,2;6:90:-2,2;7:1:3,-2;";
+        string trip = "Trip!5!2:0:-1.5,1.5;1:1:0,1.5;1:-1:1.5,1.5;5:0:3,1.5;0:0:3.5,3.5;6:90:-0.5,3.5;7:1:4.5,-0.5;";
         Host host = Play.Start(() => PlayerPrefsX.SetStringArray("MyMaps", new[] { trip }));
         string playing = host.Run(CustomMaps.Concat(new[] { "press Trip Click", "wait 0.5", "show" }).ToArray());
         Assert.Contains("Analytics screen: Play Self User Map", playing);
         Assert.Contains("text MapTitle: Trip", playing);
         Assert.Equal(5, Camera.main.orthographicSize);
-        Assert.Equal(new[] { "part BoxHazard (-2, 2) KillColor angle 90", "part Door (3, -2)", "part Goal (1.5, 0) PivotGoal",
-            "part Rivet (-1.5, 0) LockedBlue", "part Rivet (0, 0) LockedGreen", "part RoundHazard (2, 2) KillColor", "part Start (-3, 0) PivotUnselected" }, Parts(playing));
+        Assert.Equal(new[] { "part BoxHazard (-0.5, 3.5) KillColor angle 90", "part Door (4.5, -0.5)", "part Goal (3, 1.5) PivotGoal",
+            "part Rivet (0, 1.5) LockedBlue", "part Rivet (1.5, 1.5) LockedGreen", "part RoundHazard (3.5, 3.5) KillColor", "part Start (-1.5, 1.5) PivotUnselected" }, Parts(playing));
         Assert.Equal(new Vector2(1.5f, 0.25f), Play.Find<Door>().GetComponentInChildren<BoxCollider2D>().size);
         string won = host.Until(() => Play.Find<CustomManager>().WinPanel.isOpen, 8);
         Assert.Contains("Analytics EVENT: LevelChanged / Level: Custom (Self) / 0 Deaths / 0", won);
+        Assert.Contains("rod pivot (3, 1.5) direction -1 speed 180\n", host.Run("wait 0.5", "show"));
         Assert.DoesNotContain("LevelChanged", host.Run("wait 5"));
         string exit = host.Run("press CustomPlay ExitMap", "press WinPanel Close", "wait 0.1", "show");
         Assert.Contains("panel SelectionPanel open", exit);

@@ -155,6 +155,7 @@ public class NavigationTests
         Assert.Contains("Analytics EVENT: LevelChanged / Level: 3 / 0 Deaths / 0", end);
         Assert.Contains("map End", end);
         Assert.Contains("text Title: Great Job!  Make sure to check out the Community Levels!", end);
+        Assert.Contains("rod pivot (0, 0) direction 1 speed 180 hidden\n", host.Run("press MapManager ResetMap", "show"));
         Assert.Equal("text LevelNumber: - end -", Label(host, "press MapManager NextMap false", "wait 1.5"));
     }
 

@@ -86,15 +86,16 @@ namespace UnityEngine
             if (this is CircleCollider2D c) return ((BoxCollider2D)other).Distance(c.transform.position) <= c.Radius;
             if (other is CircleCollider2D c2) return ((BoxCollider2D)this).Distance(c2.transform.position) <= c2.Radius;
             Vector2[] p = ((BoxCollider2D)this).Corners(), q = ((BoxCollider2D)other).Corners();
-            return !Separated(p, q) && !Separated(q, p);
+            return !Separated(p, q, transform.eulerAngles.z) && !Separated(q, p, other.transform.eulerAngles.z);
         }
 
-        // Whether an edge of the first box separates the two (the separating axis test).
-        static bool Separated(Vector2[] p, Vector2[] q)
+        // Whether an axis of the first box, turned by its angle, separates the two (the separating axis test).
+        // The axes come from the angle, so that a box shrunk to a point still has them.
+        static bool Separated(Vector2[] p, Vector2[] q, float angle)
         {
             for (int i = 0; i < 2; i++)
             {
-                Vector2 axis = p[i + 1] - p[i];
+                Vector2 axis = Transform.Turn(new Vector2(1 - i, i), angle);
                 float pMin = p.Min(v => Dot(v, axis)), pMax = p.Max(v => Dot(v, axis));
                 float qMin = q.Min(v => Dot(v, axis)), qMax = q.Max(v => Dot(v, axis));
                 if (qMax < pMin || qMin > pMax) return true;
