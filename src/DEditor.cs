@@ -43,11 +43,12 @@ public class DEditor : MonoBehaviour {
             Destroy(SelectedObj, 1);
 
             SelectedObj = (GameObject)Instantiate(DoorTypes[id]);
-            SelectedObj.transform.localPosition = savedPos;
 
             // The editor selects the new door's button child, matching what tapping would select.
             FindObjectOfType<MapEditor>().Select(SelectedObj.GetComponentInChildren<PivotButton>().gameObject);
             SelectedObj.transform.SetParent(FindObjectOfType<MapObject>().transform);
+            // Placed after parenting, so the position is local to the map.
+            SelectedObj.transform.localPosition = savedPos;
         }
     }
 }

@@ -10,7 +10,6 @@ public class KeepAnchor : MonoBehaviour {
 	void Start () {
 		if (txt == null) {
 			txt = gameObject.GetComponent<RectTransform>();
-			return;
 		}
 		txt.sizeDelta = Vector2.zero;
 		txt.anchoredPosition = Vector2.zero;

@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Globalization;
 
 public class MapEncoder : MonoBehaviour {
     public Camera MainCam;
@@ -16,7 +17,7 @@ public class MapEncoder : MonoBehaviour {
         }
         string s = string.Empty;
         s += Title.text + "!";
-        s = s + MainCam.orthographicSize + "!";
+        s = s + MainCam.orthographicSize.ToString(CultureInfo.InvariantCulture) + "!";
         // This also returns obj's own transform and nested ones. Transforms that match none of the
         // types add nothing.
         var comps = obj.GetComponentsInChildren(typeof(Transform));
@@ -24,7 +25,8 @@ public class MapEncoder : MonoBehaviour {
         {
             float X = t.localPosition.x;
             float Y = t.localPosition.y;
-            string comp = X + "," + Y + ";";
+            // Numbers are written with a decimal point whatever the locale, since ',' separates x and y.
+            string comp = X.ToString(CultureInfo.InvariantCulture) + "," + Y.ToString(CultureInfo.InvariantCulture) + ";";
             if(t.GetComponent<PivotPoint>() != null)
             {
                 PivotPoint pp = t.GetComponent<PivotPoint>();
@@ -97,8 +99,8 @@ public class MapEncoder : MonoBehaviour {
         float Y = 0f;
         string[] temp = s.Split(':');
         string[] pos = temp[2].Split(',');
-        float.TryParse(pos[0], out X);
-        float.TryParse(pos[1], out Y);
+        float.TryParse(pos[0], NumberStyles.Float, CultureInfo.InvariantCulture, out X);
+        float.TryParse(pos[1], NumberStyles.Float, CultureInfo.InvariantCulture, out Y);
         return new Vector2(X, Y);
     }
 
@@ -116,7 +118,10 @@ public class MapEncoder : MonoBehaviour {
     {
         string[] s1 = inpt.Split('!');
         int siz = 4;
-        int.TryParse(s1[1], out siz);
+        float f;
+        // A size with a fraction is rounded up, so the saved view still fits; an unreadable one stays 4.
+        if(float.TryParse(s1[1], NumberStyles.Float, CultureInfo.InvariantCulture, out f))
+            siz = Mathf.CeilToInt(f);
         return siz;
     }
 

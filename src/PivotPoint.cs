@@ -43,7 +43,9 @@ public class PivotPoint : MonoBehaviour {
 	void Start () {
 		// Deletes every child except Button and RingRotate, so extras left over from edit mode do
 		// not pile up.
-		foreach (Transform child in transform){
+		// Backwards by index, since each removal shifts the later children down.
+		for (int i = transform.childCount - 1; i >= 0; i--){
+			Transform child = transform.GetChild(i);
 			if (child.name != "Button" && child.name != "RingRotate"){
 				DestroyImmediate(child.gameObject);
 			}
@@ -94,7 +96,8 @@ public class PivotPoint : MonoBehaviour {
 			
 			// Deletes any old goal effect before creating a new one, so a goal never ends up with
 			// two.
-			foreach (Transform child in transform){
+			for (int i = transform.childCount - 1; i >= 0; i--){
+				Transform child = transform.GetChild(i);
 				if (child.name == "GoalEffect(Clone)" || child.name == "GoalEffect"){
 					DestroyImmediate(child.gameObject);
 				}
@@ -247,7 +250,7 @@ public class PivotPoint : MonoBehaviour {
 
 		Used = false;
 		Ring.GetComponent<RingRotate>().Reset();
-		gameObject.GetComponent<SpriteRenderer>().color = escr.PivotUnselected;
+		gameObject.GetComponent<SpriteRenderer>().color = escr.LockUnused;
 	}
 
 	/// <summary>

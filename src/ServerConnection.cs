@@ -63,6 +63,7 @@ public class ServerConnection : MonoBehaviour {
 		}
 		else {
 			FailedUpload.Open();
+			UploadingPanel.Close();
 			StopCoroutine("Upload");
 			yield break;
 		}
@@ -110,6 +111,7 @@ public class ServerConnection : MonoBehaviour {
 			Debug.Log(up.error);
 			//show inability why
 			FailedUpload.Open();
+			UploadingPanel.Close();
 
 		}
 	}

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -175,6 +176,10 @@ public class EditorTests
     [Fact]
     public void AMapStringWrittenByTheEditorReadsBackAsTheSameMap()
     {
+        // On a device whose locale writes a decimal comma.
+        CultureInfo comma = (CultureInfo)CultureInfo.InvariantCulture.Clone();
+        comma.NumberFormat.NumberDecimalSeparator = ",";
+        CultureInfo.CurrentCulture = comma;
         Host host = Editor();
         string edited = host.Run("type TitleField Round", "tap -1.5 0", "press PointEditor ChangeDir -1", "tap 0 0", "press PointEditor ChangeDir 1",
             "tap 1.5 1.5", "press HazardEditor Rotate", "press HazardEditor Rotate",
@@ -182,5 +187,6 @@ public class EditorTests
         host.Run("press EditControl LeaveEditing", "press Round Click", "wait 0.5");
         Assert.Equal(Parts(edited), Parts(host.Run("show")));
         Assert.Equal(new Vector2(1.5f, 0.25f), Play.Find<Door>().GetComponentInChildren<BoxCollider2D>().size);
+        CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
     }
 }

@@ -313,6 +313,7 @@ namespace UnityEngine
             if (p != null) p.children.Add(this);
         }
 
+        public int childCount { get { return children.Count; } }
         public Transform GetChild(int index) { return children[index]; }
 
         // Enumerates a copy, so children may be destroyed inside the loop.
