@@ -296,8 +296,8 @@ public static class Scene
         PivotRod rod = body.AddComponent<PivotRod>();
         rod.H2 = body.transform.parent.gameObject;
         rod.H1 = body.transform.GetChild(0).gameObject;
-        rod.H2.AddComponent<H2>();
-        rod.H1.AddComponent<H2>();
+        rod.H2.AddComponent<RodEnd>();
+        rod.H1.AddComponent<RodEnd>();
         GameObject col = Make("Col", body.transform);
         Collider<BoxCollider2D>(col, false).size = new Vector2(1.75f, 0.125f);
         GameObject physics = Make("PhysicsRod", null, 0, -20, 0, "RodPhysics");

@@ -149,8 +149,8 @@ public class PivotRod : MonoBehaviour {
 		prod.velocity = Vector2.zero;
 		prod.angularVelocity = 0;
 
-		H2.GetComponent<H2>().Reset();
-		H1.GetComponent<H2>().Reset();
+		H2.GetComponent<RodEnd>().Reset();
+		H1.GetComponent<RodEnd>().Reset();
 
 		// Waits for a map to exist, since one may be loading while the rod respawns.
 		while (GameObject.FindGameObjectWithTag("Map") == null){
@@ -165,8 +165,8 @@ public class PivotRod : MonoBehaviour {
 	}
 
 	public void End(){
-		H1.GetComponent<H2>().Remove();
-		H2.GetComponent<H2>().Remove();
+		H1.GetComponent<RodEnd>().Remove();
+		H2.GetComponent<RodEnd>().Remove();
 	}
 
 	public void ChangeLevel () {
@@ -177,15 +177,15 @@ public class PivotRod : MonoBehaviour {
 	}
 
 	public void Spawn(){
-		H2.GetComponent<H2>().Reset();
+		H2.GetComponent<RodEnd>().Reset();
 		CanSwitch = true;
 		StartCoroutine("Sp");
 	}
 
 	public void Hide(){
 		Debug.Log("Hide Rod");
-		H2.GetComponent<H2>().Reset();
-		H1.GetComponent<H2>().Reset();
+		H2.GetComponent<RodEnd>().Reset();
+		H1.GetComponent<RodEnd>().Reset();
 		H2.transform.localPosition = new Vector3(0, -20, 0);
 	}
 
@@ -217,8 +217,8 @@ public class PivotRod : MonoBehaviour {
 		Direction = 1;
 
 		H2.transform.localEulerAngles = Vector3.zero;
-		H2.GetComponent<H2>().Reset();
-		H1.GetComponent<H2>().Reset();
+		H2.GetComponent<RodEnd>().Reset();
+		H1.GetComponent<RodEnd>().Reset();
 
 		float Timeout = 0;
 		// Waits at most 0.1 seconds for a map; without one, the rod is parked at y = -20, out of

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class H2 : MonoBehaviour 
+public class RodEnd : MonoBehaviour 
 {
     Animator Anim;
 
