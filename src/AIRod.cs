@@ -26,9 +26,6 @@ public class AIRod : MonoBehaviour
         escr = GameObject.FindGameObjectWithTag("effects").GetComponent<Effects>();
         Mp = GameObject.FindGameObjectWithTag("Map");
 
-        if (AIIndex == 1)
-        {
-        }
         InitPos = H2.transform.localPosition;
 
         // The rotation captured above is put back after the first frame ends, undoing anything

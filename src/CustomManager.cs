@@ -43,7 +43,7 @@ public class CustomManager : MonoBehaviour {
         //map camera size and reset
         CurrentMap.GetComponent<MapObject>().MapSize = MapEncoder.GetCamSize(s);
         // Camera size comes from the map, so the editor grid and drag bounds follow it.
-        Cam.orthographicSize = (float)MapEncoder.GetCamSize(s);
+        Cam.orthographicSize = MapEncoder.GetCamSize(s);
         MapTitle.Change(MapEncoder.GetMapName(s));
 
         //retrieve the components list from the map data and load them in

@@ -42,7 +42,7 @@ public class DEditor : MonoBehaviour {
             // one.
             Destroy(SelectedObj, 1);
 
-            SelectedObj = (GameObject)Instantiate(DoorTypes[id]);
+            SelectedObj = Instantiate(DoorTypes[id]);
 
             // The editor selects the new door's button child, matching what tapping would select.
             FindObjectOfType<MapEditor>().Select(SelectedObj.GetComponentInChildren<PivotButton>().gameObject);

@@ -36,20 +36,17 @@ public class GlobalMapList : MonoBehaviour {
                 return 0;
             }
             float n = RatePeople();
-            float tot = 1 * (RateValue() / n);
-            return tot;
+            return RateValue() / n;
         }
 
         public float RateValue()
         {
-            int num = FiveStars * 5 + 4 * FourStars + 3 * ThreeStars + 2 * TwoStars + 1 * OneStars;
-            return num;
+            return FiveStars * 5 + 4 * FourStars + 3 * ThreeStars + 2 * TwoStars + 1 * OneStars;
         }
 
         public int RatePeople()
         {
-            int num = FiveStars + FourStars + ThreeStars + TwoStars + OneStars;
-            return num;
+            return FiveStars + FourStars + ThreeStars + TwoStars + OneStars;
         }
     }
 
@@ -129,19 +126,19 @@ public class GlobalMapList : MonoBehaviour {
         var i = 0;
         if(N != null)
         {
-            while(N[i][("mapId")] != null && i <= 2000)
+            while(N[i]["mapId"] != null && i <= 2000)
             {
                 MapData temp = new MapData();
-                temp.MapString = (string)N[i][("mapData")];
+                temp.MapString = (string)N[i]["mapData"];
                 temp.MapName = MapEncoder.GetMapName(temp.MapString);
                 // A field that fails to parse leaves its value at 0.
-                int.TryParse((string)N[i][("rating1Star")], out temp.OneStars);
-                int.TryParse((string)N[i][("rating2Star")], out temp.TwoStars);
-                int.TryParse((string)N[i][("rating3Star")], out temp.ThreeStars);
-                int.TryParse((string)N[i][("rating4Star")], out temp.FourStars);
-                int.TryParse((string)N[i][("rating5Star")], out temp.FiveStars);
-                double.TryParse((string)N[i][("time")], out temp.TimeVal);
-                int.TryParse((string)N[i][("mapId")], out temp.ID);
+                int.TryParse((string)N[i]["rating1Star"], out temp.OneStars);
+                int.TryParse((string)N[i]["rating2Star"], out temp.TwoStars);
+                int.TryParse((string)N[i]["rating3Star"], out temp.ThreeStars);
+                int.TryParse((string)N[i]["rating4Star"], out temp.FourStars);
+                int.TryParse((string)N[i]["rating5Star"], out temp.FiveStars);
+                double.TryParse((string)N[i]["time"], out temp.TimeVal);
+                int.TryParse((string)N[i]["mapId"], out temp.ID);
                 MapList.Add(temp);
                 i++;
             }
@@ -161,7 +158,7 @@ public class GlobalMapList : MonoBehaviour {
         {
             if(md.MapName.ToLower().Contains(Name.ToLower()))
             {
-                GameObject tempButton = (GameObject)Instantiate(ButtonPrefab);
+                GameObject tempButton = Instantiate(ButtonPrefab);
                 tempButton.transform.SetParent(ButtonHolder.transform);
                 tempButton.transform.localScale = Vector3.one;
                 tempButton.GetComponent<MapButton>().Initialize(md.MapString, false, md.ID, md.TimeVal, md);
@@ -253,7 +250,7 @@ public class GlobalMapList : MonoBehaviour {
         AllButtons = new List<GameObject>();
         foreach(MapData m in MapList)
         {
-            GameObject tempButton = (GameObject)Instantiate(ButtonPrefab);
+            GameObject tempButton = Instantiate(ButtonPrefab);
             tempButton.transform.SetParent(ButtonHolder.transform);
             tempButton.transform.localScale = Vector3.one;
             tempButton.GetComponent<MapButton>().Initialize(m.MapString, false, m.ID, m.TimeVal, m);

@@ -52,11 +52,11 @@ public class KillObject : MonoBehaviour
                 GameObject effrot = null;
                 if (CornerPart)
                 {
-                    effrot = (GameObject)Instantiate(escr.cpKillEffect, transform.position, Quaternion.identity);
+                    effrot = Instantiate(escr.cpKillEffect, transform.position, Quaternion.identity);
                 }
                 else
                 {
-                    effrot = (GameObject)Instantiate(escr.pkillEffect, transform.position, Quaternion.identity);
+                    effrot = Instantiate(escr.pkillEffect, transform.position, Quaternion.identity);
                 }
                 // Degrees become radians, negated. A wall at 90° gives a start rotation of -π/2.
                 effrot.GetComponent<ParticleSystem>().startRotation = -1f * (rot * Mathf.Deg2Rad);

@@ -244,7 +244,7 @@ public class MapEditor : MonoBehaviour {
     /// </summary>
     public void CreateNewMap()
     {
-        GameObject tempMap = (GameObject)Instantiate(EditorMapPrefab);
+        GameObject tempMap = Instantiate(EditorMapPrefab);
         CurrentMap = tempMap.GetComponent<MapObject>();
         // Back to type 0: the new map's door stands.
         DoorEditor.GetComponent<DEditor>().Reset();

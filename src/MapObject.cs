@@ -77,9 +77,9 @@ public class MapObject : MonoBehaviour {
 	}
 
 	public void Recal(){
-		Door[] dd = FindObjectsOfType<Door>();
+		Door[] doors = FindObjectsOfType<Door>();
 
-		foreach(Door d in dd){
+		foreach(Door d in doors){
 			d.Recalibrate();
 		}
 

@@ -28,7 +28,7 @@ public class MapPanel : MonoBehaviour {
 		Buttons = new List<GameObject>();
 		for(int i = 0; i < lim; i++)
 		{
-			GameObject b = (GameObject)Instantiate(MapButton);
+			GameObject b = Instantiate(MapButton);
 			Buttons.Add(b);
 			// SetParent keeps world scale by default, so the local scale is reset to one after
 			// parenting.

@@ -104,7 +104,7 @@ public class PivotPoint : MonoBehaviour {
 			}
 
 			gameObject.GetComponent<SpriteRenderer>().color = escr.PivotGoal;
-			GameObject Ef = (GameObject)Instantiate(escr.GoalEffect, transform.position, Quaternion.identity);
+			GameObject Ef = Instantiate(escr.GoalEffect, transform.position, Quaternion.identity);
 			Ef.transform.parent = transform;
 			Ef.transform.localPosition = new Vector3(0, 0, 1);
 		}
@@ -181,9 +181,9 @@ public class PivotPoint : MonoBehaviour {
 
 					}
 
-					bool bb = false;
+					bool reverse = false;
 					if (IsSelected > 1 || LockedDirection < 0){ //reversed
-						bb = true;
+						reverse = true;
 					}
 
 					// The first landing on a lock uses every door in the scene, not just those
@@ -192,16 +192,16 @@ public class PivotPoint : MonoBehaviour {
 
 						Ring.GetComponent<RingRotate>().Use();
 
-						Door[] ddd = FindObjectsOfType<Door>();
+						Door[] doors = FindObjectsOfType<Door>();
 
-						foreach (Door d in ddd){
+						foreach (Door d in doors){
 							d.Use();
 						}
 
 						
 					}
 
-					rscr.ChangePivot(transform.position, bb);
+					rscr.ChangePivot(transform.position, reverse);
 
 					Instantiate(escr.PivotTapEffect, transform.position, Quaternion.identity);
 

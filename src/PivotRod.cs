@@ -47,10 +47,10 @@ public class PivotRod : MonoBehaviour {
 		// angle stays zero.
 		if (CurrentPivot == H1.transform){
 			gameObject.transform.localPosition = new Vector3(0.75f, 0f, 0f);
-			gameObject.transform.localEulerAngles = new Vector3(0f, 0f, 0f);
+			gameObject.transform.localEulerAngles = Vector3.zero;
 		} else if (CurrentPivot == H2.transform){
 			gameObject.transform.localPosition = new Vector3(-0.75f, 0f, 0f);
-			gameObject.transform.localEulerAngles = new Vector3(0f, 0f, 0f);
+			gameObject.transform.localEulerAngles = Vector3.zero;
 		}
 	}
 

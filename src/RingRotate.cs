@@ -39,6 +39,6 @@ public class RingRotate : MonoBehaviour {
 		if (Used)
 			spin = S2;
 
-		transform.localEulerAngles += new Vector3(0, 0, 1) * Time.deltaTime * spin;
+		transform.localEulerAngles += Vector3.forward * Time.deltaTime * spin;
 	}
 }
